@@ -1,0 +1,16 @@
+#region Namespace Inclusions
+/////////////////////////////////////////////////////////////////////////////////////////////////////////////////
+//
+//The namespaces included in our code
+// 
+/////////////////////////////////////////////////////////////////////////////////////////////////////////////////
+using Sage.Windows.Forms.CommonLayoutControls;
+#endregion
+
+namespace Sage.Windows.Forms.CRE.SetupCentral
+{
+    /// <summary>
+    /// Event raised by a wizard when it finishes or closes.
+    /// </summary>
+    public delegate void WizardEvent( object sender, WizardEventArgs args );
+}
