@@ -5,11 +5,6 @@ using System.Threading;
 using System.Collections.Specialized;
 
 
-using Sage.Business.CRE.FormattingService;
-using MetaData = Sage.Data.AOF.EntityMetaData;
-using DataCore = Sage.Data.AOF.EntityCore;
-using Sage.Utility;
-using Sage.Utility.ExtensionMethods;
 using Sage.Configuration;
 
 namespace Sage.Business.CRE.SetupCentral

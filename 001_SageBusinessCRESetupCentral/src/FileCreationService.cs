@@ -3,15 +3,11 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 
-using MetaData = Sage.Data.AOF.EntityMetaData;
-using DataCore = Sage.Data.AOF.EntityCore;
 using Sage.Configuration;
 using Sage.Data.AOF;
 using Sage.Business.AOF;
 using Sage.Data.CRE;
 using Sage.Diagnostics;
-using Sage.Utility.Performance;
-using Sage.Utility.ExtensionMethods;
 
 namespace Sage.Business.CRE.SetupCentral
 {

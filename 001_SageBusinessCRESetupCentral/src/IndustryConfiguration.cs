@@ -8,7 +8,6 @@ using Sage.Data.CRE;
 using Sage.Data.AOF;
 using Sage.Data.MetaData;
 using Sage.Business.AOF;
-using Sage.Business.CRE.FormattingService;
 using Sage.Diagnostics;
 using Sage.CRE.GeneralLedger.Public;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using Sage.AOF;
 using Sage.Data.CRE;
-using Sage.Business.CRE.FormattingService;
 using Sage.CRE.GeneralLedger.Public;
 using Sage.Business.AOF;
 

@@ -13,7 +13,7 @@ namespace Sage.ExcelIntegrator
     [ProgId("Sage.ExcelIntegrator.ExcelExporter.2.0")]
     [Guid("8AD22661-1768-4b8b-ABDC-1CE3BF5CDC53")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class ExcelExporter : IExcelExporter
+    public partial class ExcelExporter : IExcelExporter
     {
         private ArrayList mStyles;
         private ArrayList mWorksheets;

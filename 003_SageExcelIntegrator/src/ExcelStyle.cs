@@ -386,7 +386,7 @@ namespace Sage.ExcelIntegrator
         {
             // Appends to any existing format rather than replacing it. Call this at most once per
             // style.
-            if(numberProp == NumberProperty.Currency)
+            if(numberProp == NumberProperty.Dollar)
                 mNumFormat += Constants.DOLLAR_SIGN;
 
             // Commas are skipped for percentages. For example, currency with commas and 2 decimals

@@ -10,6 +10,12 @@ namespace Sage.Data
         private unsafe dbqCrystalData* m_data;
         private unsafe bz* m_dbqif;
 
+        public unsafe DbqCrystalData()
+        {
+            *(m_data = (dbqCrystalData*)Marshal.AllocHGlobal(sizeof(dbqCrystalData))) = default;
+            *(m_dbqif = (bz*)Marshal.AllocHGlobal(sizeof(bz))) = default;
+        }
+
         /// <summary>
         /// Each field is nulled after freeing, so a repeat call does nothing.
         /// </summary>
