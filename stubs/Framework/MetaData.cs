@@ -1,5 +1,5 @@
-// Stand-in for the maker's data dictionary (Sage.Data.MetaData): answers from DataDictionary.xml,
-// embedded in this assembly, which names the tables and columns the program's jobs use.
+// Stand-in for the maker's data dictionary (Sage.Data.MetaData): answers from the DataDictionary*.xml files
+// embedded in this assembly, which together name the tables and columns the program's jobs use.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -39,8 +39,21 @@ namespace Sage.Data.MetaData
 		{
 			if (_dictionary == null)
 			{
+				// Every embedded DataDictionary*.xml adds its tables.
 				XmlDocument doc = new XmlDocument();
-				doc.Load(typeof(MetaDataLoader).Assembly.GetManifestResourceStream("DataDictionary.xml"));
+				doc.AppendChild(doc.CreateElement("DataDictionary"));
+				foreach (string name in typeof(MetaDataLoader).Assembly.GetManifestResourceNames())
+				{
+					if (name.StartsWith("DataDictionary"))
+					{
+						XmlDocument part = new XmlDocument();
+						part.Load(typeof(MetaDataLoader).Assembly.GetManifestResourceStream(name));
+						foreach (XmlNode table in part.DocumentElement.SelectNodes("Table"))
+						{
+							doc.DocumentElement.AppendChild(doc.ImportNode(table, true));
+						}
+					}
+				}
 				_dictionary = doc;
 			}
 			XmlNode node = _dictionary.SelectSingleNode(string.Format("/DataDictionary/Table[@Name='{0}']", table));
