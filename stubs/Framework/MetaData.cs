@@ -48,9 +48,9 @@ namespace Sage.Data.MetaData
 					{
 						XmlDocument part = new XmlDocument();
 						part.Load(typeof(MetaDataLoader).Assembly.GetManifestResourceStream(name));
-						foreach (XmlNode table in part.DocumentElement.SelectNodes("Table"))
+						foreach (XmlNode tableNode in part.DocumentElement.SelectNodes("Table"))
 						{
-							doc.DocumentElement.AppendChild(doc.ImportNode(table, true));
+							doc.DocumentElement.AppendChild(doc.ImportNode(tableNode, true));
 						}
 					}
 				}
