@@ -148,10 +148,11 @@ namespace Sage.Business.CRE.SetupCentral
             writer.WriteEndElement();
             writer.WriteEndElement();
             
-            // Every row is written, whatever its RowState, including deleted rows. For each row,
+            // Every row is written except deleted rows, whose values cannot be read. For each row,
             // all columns of the table are included.
             foreach (DataRow row in dt.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 WriteUpdate(row,writer);                
             }
 
@@ -164,9 +165,9 @@ namespace Sage.Business.CRE.SetupCentral
             writer.WriteStartElement(UpdateNodeType);
             foreach (DataColumn dc in row.Table.Columns)
             {
-                // Values are written with ToString, so DBNull becomes an empty element. Column
+                // Values are written in XML form, culture-invariant, so DBNull becomes an empty element. Column
                 // names must be valid XML element names.
-                writer.WriteElementString(dc.ColumnName,row[dc].ToString());
+                writer.WriteElementString(dc.ColumnName,row[dc] is System.DateTime ? XmlConvert.ToString((System.DateTime)row[dc], XmlDateTimeSerializationMode.Unspecified) : System.Convert.ToString(row[dc], System.Globalization.CultureInfo.InvariantCulture));
             }
             writer.WriteEndElement();
         }
