@@ -7,6 +7,7 @@ using System.Xml;
 using Sage.UI.AppShell;
 using Sage.UI.Help;
 using Sage.AOF;
+using HelpProvider = Sage.UI.Help.HelpProvider;
 
 namespace Sage.Windows.Forms.CRE.WorkflowCenters
 {

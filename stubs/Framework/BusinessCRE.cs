@@ -11,7 +11,8 @@ namespace Sage.Business.CRE
 		FirstRun,
 		NotFirstRun,
 		PostSetup,
-		Complete
+		/// <summary>Go-live sets PostSetup and the hub reads Complete: one state under two names.</summary>
+		Complete = PostSetup
 	}
 
 	/// <summary>Custom field formats, descriptions and lists of the current data folder.</summary>

@@ -14,7 +14,7 @@ namespace Sage.Data.CRE
 	using Sage.Data.AOF;
 
 	/// <summary>A connection to a company data folder.</summary>
-	public class AccountingConnectionInfo : IConnectionInfo
+	public partial class AccountingConnectionInfo : IConnectionInfo
 	{
 		public AccountingConnectionInfo(string dataFolder)
 		{

@@ -9,7 +9,7 @@ namespace Sage.Configuration {
     /// <summary>
     /// Resolves items of the installed accounting folders.
     /// </summary>
-    public static class Paths {
+    public static partial class Paths {
         public const string AccountingFolderVariable = "SAGE_ACCOUNTING_FOLDER";
 
         public static AccountingFolders AccountingPaths {
