@@ -313,7 +313,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
 			  // Subscribed before the task is invoked so an early unregistration is not missed.
 			  TaskRegistry.RegistryChanged += new ActiveTaskRegistryChangedHandler(TaskRegistry_RegistryChanged);
 			  Sage.Business.CRE.TextService text = _wSet.GetValue("TextService") as Sage.Business.CRE.TextService;
-			  if (text != null)
+			  if (text != null && !(bool)_wSet.GetValue("PreviewMode"))
 			  {
 				  string sTaskXml = SharedStaticHelpers.GetTaskXML(_wSet, text.GetText("//PRPages//ManualChecksPage//SilentPostChecksTaskXmlKey"));
 				  _taskID = SharedStaticHelpers.GetTaskID(sTaskXml);
