@@ -190,7 +190,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 			// choice.
 			for(int x = dtIndustries.Rows.Count -1; x >= 0; x--)
 			{
-				DataRow row = dtIndustries.Rows[x];
+				DataRow row = dtIndustries.DefaultView[x].Row;
 				// Null rows are skipped, so the number of radio buttons can be smaller than the
 				// row count.
 				if(row != null)
