@@ -13,12 +13,11 @@ using Sage.AOF.Provider;
 using Sage.Business.AOF;
 using Sage.Business.CRE.SetupCentral;
 using Sage.Data.CRE;
-using Sage.Messaging;
-using Sage.UI.AppShell;
 using Sage.Windows.Forms.Controls.WizardComponent;
 using Sage.Windows.Forms.CRE.BegBal.SetupWizard;
 using Sage.Windows.Forms.CRE.SetupCentral;
 using Syncfusion.Windows.Forms.Grid;
+using static Tests.UiTestSupport;
 
 namespace Tests
 {
@@ -30,7 +29,7 @@ namespace Tests
 	public class BegBalWizardTests
 	{
 		private string _dataFolder;
-		private Shell _shell;
+		private TestShell _shell;
 		private Form _form;
 		private readonly List<string> _ended = new List<string>();
 
@@ -39,13 +38,13 @@ namespace Tests
 		{
 			_dataFolder = Path.Combine(Path.GetTempPath(), "BegBalWizardTests" + Guid.NewGuid().ToString("N"));
 			CurrentConnectionInfo.SetAccountingInfo(new AccountingConnectionInfo(_dataFolder));
-			Save("CRE_APPLICATION", new object[] { "AP", "Payables" }, new object[] { "GL", "Ledger" }, new object[] { "PR", "Payroll" });
-			Save("CRE_INTERFACE_SETTING", new object[] { "AP", "GL", true, true, "Auto" });
-			Save("APM_MASTER_VENDOR", new object[] { "200", "Hilltop", false, 0, 0, 0 }, new object[] { "10", "Acme", false, 0, 0, 0 },
+			Save(_dataFolder, "CRE_APPLICATION", new object[] { "AP", "Payables" }, new object[] { "GL", "Ledger" }, new object[] { "PR", "Payroll" });
+			Save(_dataFolder, "CRE_INTERFACE_SETTING", new object[] { "AP", "GL", true, true, "Auto" });
+			Save(_dataFolder, "APM_MASTER_VENDOR", new object[] { "200", "Hilltop", false, 0, 0, 0 }, new object[] { "10", "Acme", false, 0, 0, 0 },
 				new object[] { "1000", "Various", true, 0, 0, 0 }, new object[] { "35", "Baker", false, 0, 0, 0 });
-			Save("PRM_MASTER_EMPLOYEE", new object[] { "100", "Jane Carter" }, new object[] { "25", "Luis Ortega" });
-			Save("PRM_EMPLOYEE_STATE", new object[] { "100", "OR", 0, 0 }, new object[] { "25", "WA", 0, 0 });
-			_shell = new Shell();
+			Save(_dataFolder, "PRM_MASTER_EMPLOYEE", new object[] { "100", "Jane Carter" }, new object[] { "25", "Luis Ortega" });
+			Save(_dataFolder, "PRM_EMPLOYEE_STATE", new object[] { "100", "OR", 0, 0 }, new object[] { "25", "WA", 0, 0 });
+			_shell = new TestShell();
 			_ended.Clear();
 		}
 
@@ -103,7 +102,7 @@ namespace Tests
 			WizardConfigurationComponent wizard = Open(false);
 			wizard.MoveNext();
 			wizard.MoveNext();
-			DataGridView grid = Find<DataGridView>((Control)wizard.CurrentElement, null);
+			DataGridView grid = Find<DataGridView>((Control)wizard.CurrentElement);
 			CollectionAssert.AreEqual(new object[] { "25", "Luis Ortega", "WA", 0, 0.0 }, ((DataRowView)grid.Rows[0].DataBoundItem).Row.ItemArray);
 
 			grid.Rows[1].Cells["WEEKS_WORKED"].Value = 13;
@@ -238,7 +237,7 @@ namespace Tests
 			_form.Controls.Add(host);
 			_form.Show();
 			Application.DoEvents();
-			return Find<WizardConfigurationComponent>(host, null);
+			return Find<WizardConfigurationComponent>(host);
 		}
 
 		private static GridDataBoundGrid VendorGrid(WizardConfigurationComponent wizard)
@@ -246,7 +245,7 @@ namespace Tests
 			wizard.MoveNext();
 			wizard.MoveNext();
 			wizard.MoveNext();
-			return Find<GridDataBoundGrid>((Control)wizard.CurrentElement, null);
+			return Find<GridDataBoundGrid>((Control)wizard.CurrentElement);
 		}
 
 		private static List<string> Column(DataGridView grid, string column)
@@ -291,61 +290,6 @@ namespace Tests
 				text += file + File.ReadAllText(file);
 			}
 			return text;
-		}
-
-		private void Save(string table, params object[][] rows)
-		{
-			DataTable dt = DataFolder.NewTable(table);
-			foreach (object[] row in rows)
-			{
-				dt.Rows.Add(row);
-			}
-			DataFolder.SaveTable(_dataFolder, dt);
-		}
-
-		private static T Find<T>(Control parent, string name) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				if (child is T && (name == null || child.Name == name))
-				{
-					return (T)child;
-				}
-				T found = Find<T>(child, name);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
-		}
-
-		/// <summary>Runs each task it is sent for Delay ms (registered meanwhile) and keeps its XML.</summary>
-		private class Shell : IAppShell, IActiveTaskRegistryProvider, IMessageTarget
-		{
-			private readonly ActiveTaskRegistry _registry = new ActiveTaskRegistry();
-			public readonly List<string> Tasks = new List<string>();
-			public int Delay;
-
-			public Shell()
-			{
-				LocalMessageBoard = new MessageBoard();
-				LocalMessageBoard.TargetCache.AddRunningTarget(tsAppShellMessages.EXECUTE_TASK, this);
-			}
-
-			public string ID { get { return "BegBalWizardTests"; } }
-			public MessageBoard LocalMessageBoard { get; private set; }
-			public Sage.UI.Core.Catalog Catalog { get { return null; } }
-			public IActiveTaskRegistry ActiveTaskRegistry { get { return _registry; } }
-
-			public void ReceiveMessage(string xmlTypeDescriptor, object argument)
-			{
-				string xml = new MessageTypeDescriptorReader(xmlTypeDescriptor).ExtendedXml;
-				Tasks.Add(xml);
-				TaskReference task = new TaskReference(xml);
-				_registry.Register(task);
-				ThreadPool.QueueUserWorkItem(delegate { Thread.Sleep(Delay); _registry.Unregister(task); });
-			}
 		}
 	}
 }

@@ -9,11 +9,9 @@ using Sage.Business.CRE;
 using Sage.Business.CRE.SetupCentral;
 using Sage.Configuration;
 using Sage.Data.CRE;
-using Sage.Messaging;
-using Sage.UI.AppShell;
-using Sage.UI.Core;
 using Sage.Windows.Forms.Controls.WizardComponent;
 using Sage.Windows.Forms.CRE.SetupCentral;
+using static Tests.UiTestSupport;
 
 namespace Tests
 {
@@ -36,20 +34,15 @@ namespace Tests
 			Directory.CreateDirectory(_dataFolder);
 			_sharedConfigLocation = Environment.GetEnvironmentVariable("SharedConfigLocation");
 			CurrentConnectionInfo.SetAccountingInfo(new AccountingConnectionInfo(_dataFolder));
-			Save("CRE_APPLICATION", new object[] { "AP", "" }, new object[] { "CN", "" }, new object[] { "GL", "" }, new object[] { "JC", "" }, new object[] { "PR", "" });
-			Save("CRE_NAMED_FILE", new object[] { "PRS", "Payroll settings", true }, new object[] { "PRM", "", true });
-			Save("CRE_INTERFACE_SETTING", new object[] { "EQ", "JC", true, true, "Auto" });
+			Save(_dataFolder, "CRE_APPLICATION", new object[] { "AP", "" }, new object[] { "CN", "" }, new object[] { "GL", "" }, new object[] { "JC", "" }, new object[] { "PR", "" });
+			Save(_dataFolder, "CRE_NAMED_FILE", new object[] { "PRS", "Payroll settings", true }, new object[] { "PRM", "", true });
+			Save(_dataFolder, "CRE_INTERFACE_SETTING", new object[] { "EQ", "JC", true, true, "Auto" });
 		}
 
 		[TearDown]
 		public void TearDown()
 		{
-			List<Form> forms = new List<Form>();
-			foreach (Form form in Application.OpenForms)
-			{
-				forms.Add(form);
-			}
-			forms.ForEach(f => f.Dispose());
+			OpenForms().ForEach(f => f.Dispose());
 			Environment.SetEnvironmentVariable("SharedConfigLocation", _sharedConfigLocation);
 			Directory.Delete(_root, true);
 		}
@@ -67,9 +60,7 @@ namespace Tests
 			Click(wizard, "< Back");
 			Click(wizard, "Next >");
 			Click(wizard, "Next >");
-			List<RadioButton> industries = new List<RadioButton>();
-			Collect((Control)wizard.CurrentElement, industries);
-			industries.Sort((x, y) => x.Top.CompareTo(y.Top));
+			List<RadioButton> industries = ByTop<RadioButton>((Control)wizard.CurrentElement);
 			CollectionAssert.AreEqual(new[] { "Other", "Residential construction" }, industries.ConvertAll(r => r.Text));
 			Assert.IsTrue(industries[0].Checked);
 			industries[1].Checked = true;
@@ -89,7 +80,7 @@ namespace Tests
 		[Test]
 		public void HiddenStepsSetUpTheDataFolderAndLeaveEditedListsAlone()
 		{
-			Save("CUSTOM_LIST", new object[] { 62, 1, "Other" }, new object[] { 62, 2, "Warranty" });
+			Save(_dataFolder, "CUSTOM_LIST", new object[] { 62, 1, "Other" }, new object[] { 62, 2, "Warranty" });
 			WizardConfigurationComponent wizard = Find<WizardConfigurationComponent>(Open());
 			for (int i = 0; i < 5 && wizard.Visible; i++)
 			{
@@ -125,8 +116,8 @@ namespace Tests
 		[Test]
 		public void CompanyNeedingNoChangesSkipsTheConfigurationCheck()
 		{
-			Save("CRE_COMPANY", new object[] { "Builder", false, "Accrual" });
-			Save("CRE_NAMED_FILE", new object[] { "PRS", "", true });
+			Save(_dataFolder, "CRE_COMPANY", new object[] { "Builder", false, "Accrual" });
+			Save(_dataFolder, "CRE_NAMED_FILE", new object[] { "PRS", "", true });
 			WizardConfigurationComponent wizard = Find<WizardConfigurationComponent>(Open());
 
 			Click(wizard, "Next >");
@@ -147,9 +138,7 @@ namespace Tests
 				Click(wizard, "Next >");
 			}
 
-			List<RadioButton> industries = new List<RadioButton>();
-			Collect((Control)wizard.CurrentElement, industries);
-			industries.Sort((x, y) => x.Top.CompareTo(y.Top));
+			List<RadioButton> industries = ByTop<RadioButton>((Control)wizard.CurrentElement);
 			CollectionAssert.AreEqual(new[] { "Apartment builders", "Other", "Residential construction" }, industries.ConvertAll(r => r.Text));
 			Assert.IsTrue(industries[0].Checked);
 		}
@@ -164,18 +153,13 @@ namespace Tests
 
 		private static void Click(WizardConfigurationComponent wizard, string text)
 		{
-			List<Button> buttons = new List<Button>();
-			Collect(wizard.ButtonBar, buttons);
-			buttons.Find(b => b.Text.Replace("&", "") == text).PerformClick();
+			FindButton(wizard.ButtonBar, text).PerformClick();
 			Application.DoEvents();
 		}
 
 		private static List<string> Titles(Control page)
 		{
-			List<ConfigurationCheckWarning> rows = new List<ConfigurationCheckWarning>();
-			Collect(page, rows);
-			rows.Sort((a, b) => a.Top.CompareTo(b.Top));
-			return rows.ConvertAll(r => r.Title);
+			return ByTop<ConfigurationCheckWarning>(page).ConvertAll(r => r.Title);
 		}
 
 		private List<string> Rows(string table, params string[] columns)
@@ -194,60 +178,6 @@ namespace Tests
 			{
 				yield return setting.ParentNode.Name + ":" + setting.GetAttribute("ID");
 			}
-		}
-
-		private void Save(string table, params object[][] rows)
-		{
-			DataTable dt = DataFolder.NewTable(table);
-			foreach (object[] row in rows)
-			{
-				dt.Rows.Add(row);
-			}
-			DataFolder.SaveTable(_dataFolder, dt);
-		}
-
-		private static void Copy(string from, string to)
-		{
-			Directory.CreateDirectory(to);
-			foreach (string file in Directory.GetFiles(from))
-			{
-				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-			}
-			foreach (string folder in Directory.GetDirectories(from))
-			{
-				Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-			}
-		}
-
-		private static T Find<T>(Control root) where T : Control
-		{
-			List<T> found = new List<T>();
-			Collect(root, found);
-			return found.Count == 0 ? null : found[0];
-		}
-
-		private static void Collect<T>(Control parent, List<T> found) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				if (child is T)
-				{
-					found.Add((T)child);
-				}
-				Collect(child, found);
-			}
-		}
-
-		/// <summary>The host shell: it only serves a message board.</summary>
-		private class TestShell : IAppShell
-		{
-			private readonly MessageBoard _board = new MessageBoard();
-
-			public string ID { get { return "TestShell"; } }
-
-			public MessageBoard LocalMessageBoard { get { return _board; } }
-
-			public Catalog Catalog { get { return null; } }
 		}
 	}
 }

@@ -10,10 +10,9 @@ using Sage.Business.CRE;
 using Sage.Business.CRE.SetupCentral;
 using Sage.Configuration;
 using Sage.Data.CRE;
-using Sage.Messaging;
 using Sage.UI.AppShell;
-using Sage.UI.Core;
 using Sage.Windows.Forms.CRE.SetupCentral;
+using static Tests.UiTestSupport;
 
 namespace Tests
 {
@@ -53,10 +52,7 @@ namespace Tests
 		[TearDown]
 		public void TearDown()
 		{
-			foreach (Form form in new List<Form>(OpenForms()))
-			{
-				form.Dispose();
-			}
+			OpenForms().ForEach(f => f.Dispose());
 			Environment.SetEnvironmentVariable("SharedConfigLocation", _sharedConfigLocation);
 			Directory.Delete(Path.GetDirectoryName(_dataFolder), true);
 		}
@@ -79,7 +75,7 @@ namespace Tests
 			Assert.AreEqual(TaskTimeCommitment.Moderate, rows[1].TimeCommitment);
 			Assert.IsTrue(Find<Button>(rows[1], "_ChecklistButton").Visible);
 
-			SetupCentralHub hub = Find<SetupCentralHub>(form, null);
+			SetupCentralHub hub = Find<SetupCentralHub>(form);
 			ConfigurationService config = new ConfigurationService();
 			Assert.AreEqual(Instruction("InitialVisit"), Instructions(form));
 			config.SetSetupTaskState("BB", SetupTaskState.Complete);
@@ -97,10 +93,7 @@ namespace Tests
 		[Test]
 		public void GoLiveWarnsClosesPriorPeriodsShowsNextStepsAndClosesTheHub()
 		{
-			DataTable periods = DataFolder.NewTable("GLM_PERIOD");
-			periods.Rows.Add(1, DateTime.Today.AddYears(-1), false);
-			periods.Rows.Add(2, DateTime.Today.AddMonths(1), false);
-			DataFolder.SaveTable(_dataFolder, periods);
+			Save(_dataFolder, "GLM_PERIOD", new object[] { 1, DateTime.Today.AddYears(-1), false }, new object[] { 2, DateTime.Today.AddMonths(1), false });
 			Form form = Open();
 
 			Answer("Yes");
@@ -112,8 +105,8 @@ namespace Tests
 			Assert.AreEqual(false, stored.Rows[1]["CLOSED"]);
 			Assert.AreEqual(SetupState.PostSetup, new ConfigurationService().SetupCentralState);
 			Assert.AreEqual(SetupTaskState.Complete, new ConfigurationService().GetSetupTaskState("GL"));
-			StringAssert.Contains("ReqInfoCompletionPages/CompletionPage.html", _shell.Sent(tsAppShellMessages.EXECUTE_TASK));
-			StringAssert.Contains("ShortName=\"Next Steps\"", _shell.Sent(tsAppShellMessages.EXECUTE_TASK));
+			StringAssert.Contains("ReqInfoCompletionPages/CompletionPage.html", _shell.Last(tsAppShellMessages.EXECUTE_TASK));
+			StringAssert.Contains("ShortName=\"Next Steps\"", _shell.Last(tsAppShellMessages.EXECUTE_TASK));
 			Assert.IsTrue(form.IsDisposed);
 		}
 
@@ -137,7 +130,7 @@ namespace Tests
 
 			ClickLink(Rows(form)[2], "_ApplicationLink");
 
-			StringAssert.Contains("TaskID=\"737DAE6C-ED44-4c26-971D-3B2630E7A00B\"", _shell.Sent(tsAppShellMessages.EXECUTE_TASK_FROM_PROVIDER));
+			StringAssert.Contains("TaskID=\"737DAE6C-ED44-4c26-971D-3B2630E7A00B\"", _shell.Last(tsAppShellMessages.EXECUTE_TASK_FROM_PROVIDER));
 			Assert.AreEqual(SetupTaskState.InProgress, Rows(form)[2].TaskState);
 			Answer("Yes");
 			ClickLink(Rows(form)[2], "_DoneLink");
@@ -153,7 +146,7 @@ namespace Tests
 		public void WizardPreviewsUntilItsDependencyIsCompleteAndFinishMarksItComplete()
 		{
 			Form form = Open();
-			SetupCentralHub hub = Find<SetupCentralHub>(form, null);
+			SetupCentralHub hub = Find<SetupCentralHub>(form);
 
 			Answer("OK");
 			ClickLink(Rows(form)[0], "_ApplicationLink");
@@ -184,7 +177,7 @@ namespace Tests
 			ClickLink(Rows(form)[0], "_ApplicationLink");
 
 			CollectionAssert.AreEqual(new[] { "Setup Central" }, _messageBoxes);
-			Assert.IsTrue(Find<SetupCentralHub>(form, null).Visible);
+			Assert.IsTrue(Find<SetupCentralHub>(form).Visible);
 		}
 
 		[Test]
@@ -193,8 +186,8 @@ namespace Tests
 			Form form = Open();
 
 			Find<Button>(Rows(form)[1], "_ChecklistButton").PerformClick();
-			StringAssert.Contains("SetupCentralGeneralInfo.chm\\ReqInfo/GoLive.htm", _shell.Sent(tsAppShellMessages.EXECUTE_TASK));
-			StringAssert.Contains("ShortName=\"Go live Required Information\"", _shell.Sent(tsAppShellMessages.EXECUTE_TASK));
+			StringAssert.Contains("SetupCentralGeneralInfo.chm\\ReqInfo/GoLive.htm", _shell.Last(tsAppShellMessages.EXECUTE_TASK));
+			StringAssert.Contains("ShortName=\"Go live Required Information\"", _shell.Last(tsAppShellMessages.EXECUTE_TASK));
 
 			Find<Button>(form, "btnFinishLater").PerformClick();
 			Assert.IsTrue(form.IsDisposed);
@@ -212,34 +205,12 @@ namespace Tests
 		/// <summary>The task rows from top to bottom.</summary>
 		private static List<SetupCentralHubTask> Rows(Control root)
 		{
-			List<SetupCentralHubTask> rows = new List<SetupCentralHubTask>();
-			Collect(root, rows);
-			rows.Sort((a, b) => a.Top.CompareTo(b.Top));
-			return rows;
-		}
-
-		private static void Collect<T>(Control parent, List<T> found) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				if (child is T)
-				{
-					found.Add((T)child);
-				}
-				Collect(child, found);
-			}
-		}
-
-		private static T Find<T>(Control root, string name) where T : Control
-		{
-			List<T> found = new List<T>();
-			Collect(root, found);
-			return found.Find(c => name == null || c.Name == name);
+			return ByTop<SetupCentralHubTask>(root);
 		}
 
 		private static string Instructions(Form form)
 		{
-			return Find<SetupCentralHubInstructions>(form, null).ContentDescription;
+			return Find<SetupCentralHubInstructions>(form).ContentDescription;
 		}
 
 		private string Instruction(string name)
@@ -275,67 +246,6 @@ namespace Tests
 				}
 			};
 			timer.Start();
-		}
-
-		private static Button FindButton(Form box, string text)
-		{
-			List<Button> buttons = new List<Button>();
-			Collect(box, buttons);
-			return buttons.Find(b => b.Text.Replace("&", "") == text);
-		}
-
-		private static List<Form> OpenForms()
-		{
-			List<Form> forms = new List<Form>();
-			foreach (Form form in Application.OpenForms)
-			{
-				forms.Add(form);
-			}
-			return forms;
-		}
-
-		private static void Copy(string from, string to)
-		{
-			Directory.CreateDirectory(to);
-			foreach (string file in Directory.GetFiles(from))
-			{
-				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-			}
-			foreach (string folder in Directory.GetDirectories(from))
-			{
-				Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-			}
-		}
-
-		/// <summary>The host shell: records the extended XML of the task messages it is sent.</summary>
-		private class TestShell : IAppShell, IMessageTarget
-		{
-			private readonly MessageBoard _board = new MessageBoard();
-			private readonly Dictionary<string, string> _sent = new Dictionary<string, string>();
-
-			public TestShell()
-			{
-				_board.TargetCache.AddRunningTarget(tsAppShellMessages.EXECUTE_TASK, this);
-				_board.TargetCache.AddRunningTarget(tsAppShellMessages.EXECUTE_TASK_FROM_PROVIDER, this);
-			}
-
-			public string ID { get { return "TestShell"; } }
-
-			public MessageBoard LocalMessageBoard { get { return _board; } }
-
-			public Catalog Catalog { get { return null; } }
-
-			public void ReceiveMessage(string xmlTypeDescriptor, object argument)
-			{
-				MessageTypeDescriptorReader reader = new MessageTypeDescriptorReader(xmlTypeDescriptor);
-				_sent[reader.MessageId] = reader.ExtendedXml;
-			}
-
-			/// <summary>The last message sent with the id.</summary>
-			public string Sent(string messageId)
-			{
-				return _sent.ContainsKey(messageId) ? _sent[messageId] : null;
-			}
 		}
 
 		/// <summary>A wizard the beginning-balance task runs in these tests; it shows a panel.</summary>

@@ -14,48 +14,18 @@ using Sage.Business.CRE;
 using Sage.Data.CRE;
 using Sage.Messaging;
 using Sage.UI.AppShell;
-using Sage.UI.Core;
 using Sage.UI.Help;
 using Sage.Windows.Forms.CRE.WorkflowCenters;
+using static Tests.UiTestSupport;
 
 namespace Tests
 {
 	[TestFixture]
 	public class WorkflowCentersTests
 	{
-		/// <summary>A shell with a catalog tree that keeps the messages sent on its board.</summary>
-		private class Shell : IAppShell, IMessageTarget
-		{
-			private readonly MessageBoard _board = new MessageBoard();
-
-			public readonly List<string> Messages = new List<string>();
-			public readonly TreeView Tree = new TreeView();
-
-			public Shell()
-			{
-				Catalog = new Catalog(Tree);
-				_board.TargetCache.AddRunningTarget(tsAppShellMessages.EXECUTE_TASK, this);
-				_board.TargetCache.AddRunningTarget(tsAppShellMessages.TOGGLE_CATALOG_MENU, this);
-			}
-
-			public string ID { get { return "test"; } }
-
-			public MessageBoard LocalMessageBoard { get { return _board; } }
-
-			public Catalog Catalog { get; private set; }
-
-			public void ReceiveMessage(string xmlTypeDescriptor, object argument)
-			{
-				lock (Messages)
-				{
-					Messages.Add(xmlTypeDescriptor);
-				}
-			}
-		}
-
 		private string _dataFolder;
 		private AccountingConnectionInfo _previousConnection;
-		private Shell _shell;
+		private TestShell _shell;
 		private Form _form;
 
 		[SetUp]
@@ -65,21 +35,13 @@ namespace Tests
 			Directory.CreateDirectory(_dataFolder);
 			_previousConnection = CurrentConnectionInfo.GetAccountingInfo();
 			CurrentConnectionInfo.SetAccountingInfo(new AccountingConnectionInfo(_dataFolder));
-			_shell = new Shell();
+			_shell = new TestShell();
 		}
 
 		[TearDown]
 		public void TearDown()
 		{
-			List<Form> open = new List<Form>();
-			foreach (Form form in Application.OpenForms)
-			{
-				open.Add(form);
-			}
-			foreach (Form form in open)
-			{
-				form.Dispose();
-			}
+			OpenForms().ForEach(f => f.Dispose());
 			CurrentConnectionInfo.SetAccountingInfo(_previousConnection);
 			Directory.Delete(_dataFolder, true);
 		}
@@ -143,11 +105,7 @@ namespace Tests
 
 			Click(FindLink(_form, "Closing the payroll month"));
 
-			PopupHelpWindow popup = null;
-			foreach (Form form in Application.OpenForms)
-			{
-				popup = popup ?? form as PopupHelpWindow;
-			}
+			PopupHelpWindow popup = (PopupHelpWindow)OpenForms().Find(f => f is PopupHelpWindow);
 			Assert.IsNotNull(popup);
 			Assert.AreEqual("Closing the payroll month", popup.Text);
 			StringAssert.Contains("payroll register", popup.Controls["TopicText"].Text);
@@ -156,16 +114,12 @@ namespace Tests
 		[Test]
 		public void MonthlyTasksCenter_ShowsTheCurrentMonths_FromTheDataFolder()
 		{
-			DataTable months = DataFolder.NewTable("CRE_APPLICATION_MONTH");
-			months.Rows.Add("PR", new DateTime(2024, 3, 1));
-			months.Rows.Add("GL", new DateTime(2024, 1, 1));
-			DataFolder.SaveTable(_dataFolder, months);
+			Save(_dataFolder, "CRE_APPLICATION_MONTH", new object[] { "PR", new DateTime(2024, 3, 1) }, new object[] { "GL", new DateTime(2024, 1, 1) });
 
 			Open(new MonthlyTasksContentWindow());
 
 			Assert.AreEqual("Monthly Tasks Workflow Center", _form.Text);
-			List<string> texts = new List<string>();
-			CollectTexts(_form, texts);
+			List<string> texts = All<Control>(_form).ConvertAll(c => c.Text);
 			CollectionAssert.Contains(texts, "Payroll: " + new DateTime(2024, 3, 1).ToString("MMMM yyyy"));
 			CollectionAssert.Contains(texts, "General Ledger: " + new DateTime(2024, 1, 1).ToString("MMMM yyyy"));
 			CollectionAssert.Contains(texts, "Job Cost: no current month");
@@ -234,24 +188,7 @@ namespace Tests
 
 		private static LinkLabel FindLink(Control parent, string text)
 		{
-			foreach (Control control in parent.Controls)
-			{
-				LinkLabel found = control is LinkLabel && control.Text == text ? (LinkLabel)control : FindLink(control, text);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
-		}
-
-		private static void CollectTexts(Control parent, List<string> texts)
-		{
-			foreach (Control control in parent.Controls)
-			{
-				texts.Add(control.Text);
-				CollectTexts(control, texts);
-			}
+			return All<LinkLabel>(parent).Find(l => l.Text == text);
 		}
 
 		private static void Click(Control control)

@@ -28,21 +28,7 @@ namespace Sage.Business.CRE
 		/// <summary>Stores a table from GetCustomListForFieldCode as the field's list: its rows now.</summary>
 		public void SaveCustomLists(DataTable list)
 		{
-			int fieldCode = (int)list.ExtendedProperties["FieldCode"];
-			DataTable stored = DataFolder.LoadTable(_connection.DataFolder, ListTable);
-			foreach (DataRow row in stored.Select("FieldCode = " + fieldCode))
-			{
-				row.Delete();
-			}
-			foreach (DataRow row in list.Rows)
-			{
-				if (row.RowState != DataRowState.Deleted)
-				{
-					stored.ImportRow(row);
-					stored.Rows[stored.Rows.Count - 1]["FieldCode"] = fieldCode;
-				}
-			}
-			DataFolder.SaveTable(_connection.DataFolder, stored);
+			ReplaceFieldRows(ListTable, list);
 		}
 	}
 }

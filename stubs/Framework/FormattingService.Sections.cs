@@ -73,13 +73,22 @@ namespace Sage.Business.CRE
 		/// <summary>Stores a table from GetSectionsForFieldCode as the field's sections: its rows now, deleted rows left out.</summary>
 		public void SaveSections(DataTable sections)
 		{
-			int fieldCode = (int)sections.ExtendedProperties["FieldCode"];
-			DataTable stored = DataFolder.LoadTable(_connection.DataFolder, SectionTable);
+			ReplaceFieldRows(SectionTable, sections);
+		}
+
+		/// <summary>
+		/// Replaces the rows of the stored table that have the field code of the rows' table (its FieldCode
+		/// extended property) with the rows now, deleted rows left out.
+		/// </summary>
+		private void ReplaceFieldRows(string table, DataTable rows)
+		{
+			int fieldCode = (int)rows.ExtendedProperties["FieldCode"];
+			DataTable stored = DataFolder.LoadTable(_connection.DataFolder, table);
 			foreach (DataRow row in stored.Select("FieldCode = " + fieldCode))
 			{
 				row.Delete();
 			}
-			foreach (DataRow row in sections.Rows)
+			foreach (DataRow row in rows.Rows)
 			{
 				if (row.RowState != DataRowState.Deleted)
 				{
