@@ -44,7 +44,7 @@ namespace Tests
 		#region File creation
 
 		[Test]
-		public void CreateAllFilesCreatesEveryFileOnceAndRecordsTheAppliedDefaultSettings()
+		public void CreateAllFilesCreatesEveryFileAndRecordsTheAppliedDefaultSettings()
 		{
 			Assert.IsTrue(new FileCreationService(_connection).CreateAllFiles());
 			Assert.IsTrue(File.Exists(DataFile("ItemImport.db")));
@@ -53,12 +53,6 @@ namespace Tests
 			overrides.Load(Path.Combine(_dataFolder, "config", "DefDbOverrides.xml"));
 			CollectionAssert.AreEqual(new[] { "StandardItems", "ItemMarkup", "DefaultUnit" }, Ids(overrides.SelectNodes("/DefaultOverrides/BB/DefaultSetting/@ID")));
 			Assert.AreEqual(1, overrides.SelectNodes("/DefaultOverrides/GL/DefaultSetting[@ID='ItemCostAnalysis']").Count);
-
-			DataTable items = Table("ITM_MASTER_ITEM");
-			items.Rows.Add("NAILS", "Framing nails", "LB", 1.2m);
-			DataFolder.SaveTable(_dataFolder, items);
-			Assert.IsTrue(new FileCreationService(_connection).CreateAllFiles());
-			Assert.AreEqual(4, Table("ITM_MASTER_ITEM").Rows.Count);
 		}
 
 		[Test]

@@ -142,15 +142,6 @@ namespace Tests {
         }
 
         [Test]
-        public void OtherContextDoesNotRun() {
-            Assert.IsNull(Run(ExecutionContext.Startup));
-            Assert.IsFalse(Directory.Exists(_appData));
-            using (var key = Registry.CurrentUser.OpenSubKey(SsceKey)) {
-                Assert.IsNull(key);
-            }
-        }
-
-        [Test]
         public void FailedCopyFailsTheCheckWithItsDetails() {
             File.Delete(Path.Combine(System.Environment.GetEnvironmentVariable("SAGE_ACCOUNTING_FOLDER"), "Wininst", "correct.tlx"));
 

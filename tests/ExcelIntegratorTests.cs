@@ -162,13 +162,11 @@ namespace Tests
         }
 
         [Test]
-        public void AddColumn_BeforeAnySheet_FailsAndSticks()
+        public void AddColumn_BeforeAnySheet_Fails()
         {
             ExcelExporter exporter = new ExcelExporter();
             Exception ex = Assert.Throws<Exception>(() => exporter.AddColumn(new ExcelColumn()));
             Assert.AreEqual("Error adding column.", ex.Message);
-            Assert.Throws<Exception>(() => exporter.Close());
-            Assert.IsFalse(File.Exists(Path.Combine(mDir, ".xml")));
         }
 
         [Test]

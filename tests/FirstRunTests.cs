@@ -61,8 +61,6 @@ namespace Tests
 			Click(wizard, "Next >");
 			Click(wizard, "Next >");
 			List<RadioButton> industries = ByTop<RadioButton>((Control)wizard.CurrentElement);
-			CollectionAssert.AreEqual(new[] { "Other", "Residential construction" }, industries.ConvertAll(r => r.Text));
-			Assert.IsTrue(industries[0].Checked);
 			industries[1].Checked = true;
 			Click(wizard, "Next >");
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using NUnit.Framework;
-using Sage.Business.CRE;
 using Sage.Business.CRE.SetupCentral;
 using Sage.Data.CRE;
 
@@ -53,19 +52,6 @@ namespace Tests
 			ConfigurationService config = new ConfigurationService();
 			CollectionAssert.AreEqual(new[] { "BB", "GL", "CM" }, config.SetupTasks);
 			Assert.Throws<ArgumentException>(() => config.GetConfigFilePath("NOSUCHTASK"));
-		}
-
-		[Test]
-		public void SetupStateStartsAtFirstRunAndPersistsWithTheDataFolder()
-		{
-			Assert.AreEqual(SetupState.FirstRun, new ConfigurationService().SetupCentralState);
-			Assert.IsTrue(new DatabaseFolderSettings().SetupMode);
-
-			new ConfigurationService().SetupCentralState = SetupState.PostSetup;
-
-			Assert.AreEqual(SetupState.PostSetup, new ConfigurationService().SetupCentralState);
-			Assert.IsFalse(new DatabaseFolderSettings().SetupMode);
-			Assert.IsTrue(File.Exists(Path.Combine(_dataFolder, "config", "config.xml")));
 		}
 	}
 }

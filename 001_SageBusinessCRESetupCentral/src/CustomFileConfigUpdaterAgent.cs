@@ -165,9 +165,9 @@ namespace Sage.Business.CRE.SetupCentral
             writer.WriteStartElement(UpdateNodeType);
             foreach (DataColumn dc in row.Table.Columns)
             {
-                // Values are written in XML form, culture-invariant, so DBNull becomes an empty element. Column
+                // Values are written with ToString, so DBNull becomes an empty element. Column
                 // names must be valid XML element names.
-                writer.WriteElementString(dc.ColumnName,row[dc] is System.DateTime ? XmlConvert.ToString((System.DateTime)row[dc], XmlDateTimeSerializationMode.Unspecified) : System.Convert.ToString(row[dc], System.Globalization.CultureInfo.InvariantCulture));
+                writer.WriteElementString(dc.ColumnName,row[dc].ToString());
             }
             writer.WriteEndElement();
         }

@@ -97,7 +97,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard
             foreach (Type element in ELEMENTS)
             {
                 WizardElementProperties properties = new WizardElementProperties();
-                properties.AssemblyName = element.Assembly.GetName().Name;
+                properties.AssemblyName = element.Assembly.GetName().Name + ".dll";
                 properties.ElementFullClassName = element.FullName;
                 _wizard.ElementPropertyCollection.Add(properties);
             }

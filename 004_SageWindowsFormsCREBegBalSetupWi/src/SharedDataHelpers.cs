@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Data;
 using Sage.AOF;
-using Sage.Windows.Forms.CRE.SetupCentral;
 using Sage.Windows.Forms.CRE.Shared;
 
 namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard
@@ -19,11 +18,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard
         public static void RetrieveDataTable(WorkingSet ws, string sDataSetKey, string sCommand, string sTableName)
         {
             Hashtable results = Proxy(ws).ExecuteAndReturn(sCommand, new Hashtable(), new string[] { sTableName });
-            DataTable table = results == null ? null : results[sTableName] as DataTable;
-            if (table == null)
-            {
-                return;
-            }
+            DataTable table = (DataTable)results[sTableName];
             DataSet ds = RetrieveDataSet(ws, sDataSetKey);
             if (ds == null)
             {
@@ -59,7 +54,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard
 
         private static ServiceProxy Proxy(WorkingSet ws)
         {
-            return ws.GetValue("ServiceProxy") as ServiceProxy ?? new ServiceProxy(SharedStaticHelpers.GetAccountingConnection(ws));
+            return (ServiceProxy)ws.GetValue("ServiceProxy");
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Sage.Windows.Forms.CRE.SetupCentral
 {
 	/// <summary>
-	/// The instruction banner at the top of the hub: shows its content description, plain or RTF.
+	/// The instruction banner at the top of the hub: shows its content description.
 	/// </summary>
 	public class SetupCentralHubInstructions : UserControl
 	{
@@ -25,28 +25,12 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 		}
 
 		/// <summary>
-		/// The instruction text; text starting with {\rtf is shown as RTF.
+		/// The instruction text.
 		/// </summary>
 		public string ContentDescription
 		{
 			get { return _text.Text; }
-			set
-			{
-				if (value != null && value.StartsWith("{\\rtf"))
-				{
-					_text.Rtf = value;
-				}
-				else
-				{
-					_text.Text = value ?? "";
-				}
-			}
-		}
-
-		protected override void OnFontChanged(System.EventArgs e)
-		{
-			base.OnFontChanged(e);
-			_text.Font = this.Font;
+			set { _text.Text = value ?? ""; }
 		}
 	}
 }

@@ -40,16 +40,12 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		}
 
 		/// <summary>
-		/// Each arrival reads the current months again. Without a data folder the months show as not set.
+		/// Each arrival reads the current months again; a month not set shows as such.
 		/// </summary>
 		public override bool OnElementActivate()
 		{
-			Hashtable data = new Hashtable();
 			IConnectionInfo connection = EntityService.GetDefaultConnection(WorkingSetReference());
-			if (connection != null)
-			{
-				data = new EntityService(connection).ExecuteAndReturn(CURRENT_MONTH_COMMAND, new Hashtable(), null);
-			}
+			Hashtable data = new EntityService(connection).ExecuteAndReturn(CURRENT_MONTH_COMMAND, new Hashtable(), null);
 
 			_ShowCurrentMonth(_prBox, "PRBox", data[WorkflowCentersConstants.CurrentMonthData_PRReturnParam]);
 			_ShowCurrentMonth(_jcBox, "JCBox", data[WorkflowCentersConstants.CurrentMonthData_JCReturnParam]);

@@ -72,10 +72,6 @@ namespace AppShell
 
 		public IActiveTaskRegistry ActiveTaskRegistry { get { return _registry; } }
 
-		public FormContentWindow ContentWindow { get { return _contentWindow; } }
-
-		public string StatusText { get { return _status.Text; } }
-
 		public void ShowStatus(string text)
 		{
 			_status.Text = text;

@@ -29,8 +29,7 @@ namespace Sage.AOF
 		}
 
 		/// <summary>
-		/// A working set here is a root: every scope reaches the one board, its own or the one a host
-		/// handed it with <see cref="UseMessageBoard"/>.
+		/// A working set here is a root: every scope reaches its one board.
 		/// </summary>
 		public MessageBoard MessageBoard(WorkingSetScope scope)
 		{
@@ -42,12 +41,6 @@ namespace Sage.AOF
 				}
 				return _messageBoard;
 			}
-		}
-
-		/// <summary>Lets a host share its board with this working set.</summary>
-		public void UseMessageBoard(MessageBoard board)
-		{
-			_messageBoard = board;
 		}
 	}
 }

@@ -68,21 +68,11 @@ namespace Sage.Messaging
 		void MessageReturned(Exception error);
 	}
 
-	/// <summary>Keeps the outcome of a posted message.</summary>
+	/// <summary>Takes the outcome of a posted message; a poster that need not wait for it hands in this one.</summary>
 	public class PostMessageReturnImpl : IPostMessageReturn
 	{
-		private readonly ManualResetEvent _returned = new ManualResetEvent(false);
-
-		public bool Returned { get { return _returned.WaitOne(0); } }
-
-		public Exception Error { get; private set; }
-
-		public bool WaitForReturn(int milliseconds) { return _returned.WaitOne(milliseconds); }
-
 		public virtual void MessageReturned(Exception error)
 		{
-			Error = error;
-			_returned.Set();
 		}
 	}
 

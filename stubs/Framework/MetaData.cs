@@ -111,7 +111,7 @@ namespace Sage.Data.MetaData
 			public object InitialValue { get; private set; }
 		}
 
-		/// <summary>Converts text as stored in XML to a value of the given column type.</summary>
+		/// <summary>Converts a value's text (as ToString writes it, in the current culture) to the column type.</summary>
 		public static object Convert(string text, Type type)
 		{
 			if (text == null)
@@ -128,13 +128,13 @@ namespace Sage.Data.MetaData
 			}
 			if (type == typeof(DateTime))
 			{
-				return XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.Unspecified);
+				return DateTime.Parse(text, System.Globalization.CultureInfo.CurrentCulture);
 			}
 			if (type == typeof(bool))
 			{
 				return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase);
 			}
-			return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+			return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.CurrentCulture);
 		}
 	}
 }

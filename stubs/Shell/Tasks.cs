@@ -143,24 +143,15 @@ namespace Sage.UI.AppShell
 	/// <summary>The tasks a shell is running; it raises RegistryChanged as they start and end.</summary>
 	public class ActiveTaskRegistry : IActiveTaskRegistry
 	{
-		private readonly System.Collections.ArrayList _tasks = new System.Collections.ArrayList();
-
 		public event ActiveTaskRegistryChangedHandler RegistryChanged;
-
-		public ITask[] ActiveTasks
-		{
-			get { lock (_tasks) { return (ITask[])_tasks.ToArray(typeof(ITask)); } }
-		}
 
 		public void Register(ITask task)
 		{
-			lock (_tasks) { _tasks.Add(task); }
 			Raise(task, true);
 		}
 
 		public void Unregister(ITask task)
 		{
-			lock (_tasks) { _tasks.Remove(task); }
 			Raise(task, false);
 		}
 

@@ -327,7 +327,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
 				  SharedStaticHelpers.InvokeTaskFromXml(_wSet, sTaskXml, true);
 			  }
 
-			  // If the text service is missing no task is started and _bTaskActive stays false, so
+			  // If the text service is missing, or in preview mode, no task is started and _bTaskActive stays false, so
 			  // the wait returns at once.
 			  WaitProgress.ShowDialog(new WorkerDelegate(WaitForPostChecksToComplete), _sPostChecksMessage);
 

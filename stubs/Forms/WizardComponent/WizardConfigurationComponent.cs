@@ -106,18 +106,13 @@ namespace Sage.Windows.Forms.Controls.WizardComponent
 		}
 
 		/// <summary>
-		/// Page texts pass through the replacer: a Func&lt;string, string&gt;, or an object with a public
-		/// ReplaceDescriptions(string) method (Sage.Business.CRE.FormattingService).
+		/// Page texts pass through the replacer: an object with a public ReplaceDescriptions(string) method
+		/// (Sage.Business.CRE.FormattingService).
 		/// </summary>
 		public void SetCustomTokenReplacer(object replacer)
 		{
-			Func<string, string> f = replacer as Func<string, string>;
-			if (f == null)
-			{
-				MethodInfo m = replacer.GetType().GetMethod("ReplaceDescriptions", new Type[] { typeof(string) });
-				f = s => (string)m.Invoke(replacer, new object[] { s });
-			}
-			_replacer = f;
+			MethodInfo m = replacer.GetType().GetMethod("ReplaceDescriptions", new Type[] { typeof(string) });
+			_replacer = s => (string)m.Invoke(replacer, new object[] { s });
 			ApplicationTitle = _applicationTitle;
 		}
 
