@@ -214,6 +214,9 @@ namespace Tests
 			Assert.AreEqual(2, _shell.Tasks.Count);
 			StringAssert.Contains("<TaskInfo ID=\"T1\" CallContext=\"SuppressSetupWarning\"", _shell.Tasks[0]);
 			StringAssert.Contains("<TaskInfo ID=\"R1\" CallContext=\"SuppressSetupWarning\"", _shell.Tasks[1]);
+
+			SharedStaticHelpers.InvokeProviderTask(ws, "P.acx", "T1", false);
+			StringAssert.Contains("Provider=\"P.acx\" TaskID=\"T1\"", _shell.Last(Sage.UI.AppShell.tsAppShellMessages.EXECUTE_TASK_FROM_PROVIDER), "without suppression the provider's task runs as it is");
 		}
 
 		/// <summary>Creates the wizard the BB task file names, as the hub does, and shows it.</summary>

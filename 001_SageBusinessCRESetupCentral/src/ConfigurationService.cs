@@ -343,8 +343,8 @@ namespace Sage.Business.CRE.SetupCentral
         {
             if (_setupTasks == null)
             {
-                _setupTasks = new StringCollection();
-                _configFileMap = new Hashtable();
+                StringCollection setupTasks = new StringCollection();
+                Hashtable configFileMap = new Hashtable();
 
                 // The setup tasks use the Sequence property to specify the ordering of Setup Central tasks.
                 // Sort the tasks by sequence when reading them from the configuration files.
@@ -370,14 +370,19 @@ namespace Sage.Business.CRE.SetupCentral
                         // int before boxing, which lets the (int) unbox below succeed.
                         int sequence = XmlConvert.ToInt16(reader["Sequence"]);
 
-                        // Record the task ID's sequence.
-                        idList.Add(sequence); 
+                        if (!idMap.Contains(sequence))
+                        {
+                            // Record the task ID's sequence.
+                            idList.Add(sequence); 
+                            idMap[sequence] = new ArrayList();
+                        }
 
-                        // Add the task ID, by sequence, to the cross reference.
-                        idMap[sequence] = reader["ID"];
+                        // Add the task ID, by sequence, to the cross reference. Tasks that share a
+                        // sequence are kept in the order they were read.
+                        ((ArrayList)idMap[sequence]).Add(reader["ID"]);
 
                         // Record the fully qualified path to the configuration settings file.
-                        _configFileMap.Add(reader["ID"], taskFile);
+                        configFileMap.Add(reader["ID"], taskFile);
                     }
                 }
 
@@ -388,8 +393,13 @@ namespace Sage.Business.CRE.SetupCentral
                 for (int i = 0; i < idList.Count; i++)
                 {
                     int sequence = (int)idList[i];
-                    _setupTasks.Add((string)idMap[sequence]);
+                    foreach (string id in (ArrayList)idMap[sequence])
+                        setupTasks.Add(id);
                 }
+
+                // Kept only once every file was read, so a failed read is tried again on the next call.
+                _configFileMap = configFileMap;
+                _setupTasks = setupTasks;
             }
         }
 

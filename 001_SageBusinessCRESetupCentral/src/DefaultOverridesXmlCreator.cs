@@ -153,12 +153,13 @@ namespace Sage.Business.CRE.SetupCentral
 			{
                 try
                 {
-				    // Token replacement runs on the live node in _xmlDoc. It is not saved here,
-				    // but a later AddNode save would write the replaced text to disk.
+				    // Token replacement runs on a copy of the node, so the tokens in _xmlDoc stay
+				    // as they are for a later AddNode save.
 				    XmlNode mnToSelect = _xmlDoc.SelectSingleNode( ROOT_NODE + strTaskId );                    
 
 				    if ( mnToSelect != null )
 				    {
+						mnToSelect = mnToSelect.CloneNode(true);
 						// Apply any overriding tokens to the node before saving...
 						ReplaceCustomDescriptions(mnToSelect);
 

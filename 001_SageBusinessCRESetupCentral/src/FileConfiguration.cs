@@ -136,8 +136,8 @@ namespace Sage.Business.CRE.SetupCentral
         {
             if (_availableFileSpecifications == null)
             {
-                _availableFileSpecifications = new StringCollection();
-                _configFileMap = new Hashtable();
+                StringCollection availableFileSpecifications = new StringCollection();
+                Hashtable configFileMap = new Hashtable();
 
                 // Read the file specification configuration files.
                 string[] fileSpecFiles = Directory.GetFiles(FileConfigurationFolder, "*.xml");
@@ -149,15 +149,18 @@ namespace Sage.Business.CRE.SetupCentral
                     XmlNodeReader reader = new XmlNodeReader(doc);
                     reader.MoveToContent();
                     // Files with no root Abbreviation attribute are skipped. A duplicate
-                    // abbreviation makes Hashtable.Add throw after the list is partly filled, and
-                    // that partial list is kept.
+                    // abbreviation makes Hashtable.Add throw, and nothing read so far is kept.
                     if ((reader["Abbreviation"] != null) && (reader["Abbreviation"] != string.Empty))
                     {
-                        _availableFileSpecifications.Add(reader["Abbreviation"]);
+                        availableFileSpecifications.Add(reader["Abbreviation"]);
                         // Record the fully qualified path to the configuration settings file.
-                        _configFileMap.Add(reader["Abbreviation"], fileSpecFile);
+                        configFileMap.Add(reader["Abbreviation"], fileSpecFile);
                     }
                 }
+
+                // Kept only once every file was read, so a failed read is tried again on the next call.
+                _configFileMap = configFileMap;
+                _availableFileSpecifications = availableFileSpecifications;
             }
         }
 

@@ -498,8 +498,8 @@ namespace Sage.Business.CRE.SetupCentral
             foreach (DataRow r in rows)
             {
                 // Any exception on a row, including reading a row that was already deleted,
-                // deletes that row. Deleting a row that was already deleted throws out of this
-                // catch.
+                // deletes that row. Deleting a row that was already deleted or removed does
+                // nothing, so such a row stays out of the list.
                 try
                 {
                     // Check each column

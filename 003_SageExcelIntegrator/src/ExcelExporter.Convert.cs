@@ -35,6 +35,7 @@ namespace Sage.ExcelIntegrator
                 finally
                 {
                     app.Quit();
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
                 }
             }
             catch (Exception ex)

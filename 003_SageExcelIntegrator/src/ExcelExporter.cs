@@ -65,8 +65,10 @@ namespace Sage.ExcelIntegrator
                 int lastIndex = version.LastIndexOf(System.Convert.ToChar("."));
                 version = version.Remove(lastIndex, version.Length - lastIndex);
 
-                // The reference is dropped once the version is read. Only the version number is
-                // needed from the application.
+                // The application is quit, released and dropped once the version is read. Only the
+                // version number is needed from the application.
+                app.Quit();
+                Marshal.ReleaseComObject(app);
                 app = null;
                 Single ver = System.Convert.ToSingle(version);
                 if (ver < 10)

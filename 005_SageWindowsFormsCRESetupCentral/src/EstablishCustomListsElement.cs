@@ -175,7 +175,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 		    private static bool ListOnlyContainsDefault(DataTable customList, string defaultName)
 		    {
 			      bool result = true;
-			      if (customList != null && defaultName != String.Empty)
+			      if (customList != null)
 			      {
 				        //Check for any id's larger than 1, these are user inserted
 				        DataRow[] rows = customList.Select("Id>1");

@@ -539,9 +539,9 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 			System.Xml.XmlNodeReader reader = new System.Xml.XmlNodeReader(taskNode);
 			reader.MoveToContent();
 
+			ISetupTask task = null;
 			try
 			{
-				ISetupTask task = null;
 				try
 				{
 					task = (ISetupTask)Sage.Activation.TypeFactory.CreateDotNetComponent(reader["Assembly"], reader["Type"], 
@@ -587,18 +587,18 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 							_config.SetSetupTaskState(taskID, Sage.Business.CRE.SetupCentral.SetupTaskState.Complete);
 						}
 					}
-
-					if (task is IDisposable)
-					{
-						((IDisposable)task).Dispose();
-					}
 				}
 			}
 			finally
 			{
-				// The finally block runs even when creation or Invoke throws, so a pending close
-				// request is still carried out or the hub refreshed.
+				// The finally block runs even when creation or Invoke throws, so the task is still
+				// disposed and a pending close request carried out or the hub refreshed.
 				_activeTask = null;
+
+				if (task is IDisposable)
+				{
+					((IDisposable)task).Dispose();
+				}
 
 				if (this._bCloseOnTaskComplete)
 				{
@@ -812,6 +812,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 				{
 					// Otherwise, set a flag to close when the task has completed.
 					this._bCloseOnTaskComplete = true;
+				}
+				else
+				{
+					// With nothing running, close at once.
+					this.Close();
 				}
 			}
 		}

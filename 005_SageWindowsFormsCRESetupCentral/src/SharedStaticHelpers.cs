@@ -30,11 +30,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             IAppShell pAppShell = wSet.GetValue(SharedWorkingSetKeys.AppShellKey) as IAppShell;
             if (pAppShell != null)
             {
-                IMessageTypeDescriptor pEDesc = new MessageTypeDescriptor("EXECUTE_TASK");
+                IMessageTypeDescriptor pEDesc = new MessageTypeDescriptor(bSupressWarning ? "EXECUTE_TASK" : tsAppShellMessages.EXECUTE_TASK_FROM_PROVIDER);
                 // With suppression on, the task XML is rebuilt from the provider file and task ID.
-                // Otherwise the bare task ID is sent as the extended XML.
+                // Otherwise the shell runs the task that the provider file names for the task ID.
                 pEDesc.ExtendedXml = bSupressWarning ? AppendSupressSetupWarningInfo(wSet, sProviderFile, sTaskID) :
-                    sTaskID;
+                    string.Format("<TaskInfo Provider=\"{0}\" TaskID=\"{1}\"/>", sProviderFile, sTaskID);
                 // Nothing happens when the working set holds no app shell, so the caller gets no
                 // sign that the task was not launched.
                 pAppShell.LocalMessageBoard.SendMessage(pEDesc.Xml, null);

@@ -26,10 +26,9 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		/// Validation problems are only appended to ErrorLog.txt in the working directory and never
 		/// stop the load.
 		/// </summary>
-		private static void ValidationCallback(object sender, ValidationEventArgs args) 
+		private void ValidationCallback(object sender, ValidationEventArgs args) 
 		{ 
-			// The log line holds the literal text "XmlLinkFile", not the actual file name.
-			string filename = "Validation error loading: " + "XmlLinkFile"; //Validation errors are non-critical
+			string filename = "Validation error loading: " + _sXmlLinkFile; //Validation errors are non-critical
 
 			StreamWriter logFile = File.AppendText(@".\ErrorLog.txt");
 			logFile.WriteLine(filename);
@@ -91,6 +90,8 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 			doc = new XmlDocument();
 
 			doc.Load(reader);
+			// Closing the validating reader also closes the text reader and the resource stream.
+			reader.Close();
 
 			XmlNodeList nodeList = doc.SelectNodes("//Links");
 

@@ -142,15 +142,6 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 								currentLinkLabel.Tag = linkItem;
 								currentLinkLabel.Click += new System.EventHandler(this.currentLinkLabel_Click);
 								currentLinkLabel.Enabled = linkItem.Enabled;
-
-								if (linkItem is HtmlHelpLinkItem)
-								{
-									HtmlHelpLinkItem htmlLinkItem = (HtmlHelpLinkItem)linkItem;
-									// PointToScreen is called with the label's own Location, which
-									// is measured in parent coordinates, and the result is taken
-									// before the final layout.
-									htmlLinkItem.ScreenLocation = currentLinkLabel.PointToScreen(currentLinkLabel.Location);
-								}
 							}
 						}
 					}
@@ -175,6 +166,13 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 			LinkLabel sendingLabel = (LinkLabel)sender;
 			// The Tag was set to the LinkItem when the label was created.
 			LinkItem currentLinkItem = (LinkItem)sendingLabel.Tag;
+
+			if (currentLinkItem is HtmlHelpLinkItem)
+			{
+				HtmlHelpLinkItem htmlLinkItem = (HtmlHelpLinkItem)currentLinkItem;
+				// Taken at the click, after the final layout: the label's own corner on the screen.
+				htmlLinkItem.ScreenLocation = sendingLabel.PointToScreen(Point.Empty);
+			}
 
 			//execute the link item's execute method
 			currentLinkItem.ExecuteLink(_appShell);

@@ -354,6 +354,8 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
             if (_apData.Tables.Contains("APVendors") == true)
             {
                 DataTable dataTable = _apData.Tables["APVendors"];
+                // Editable again until a lock fails, as an earlier activation may have disabled it.
+                grdYTDTotals.Enabled = true;
                 foreach (DataRow dr in dataTable.Rows)
                 {
                     // One vendor that cannot be locked disables the whole grid and stops trying

@@ -61,12 +61,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
         /// fragments for settings of the form,
         /// <InterfaceSettings>
         ///     <BegBal>
-        ///         <ActivateInterface>
-        ///             <Source>CRE.Posting.Sales</Source>
-        ///             <Dest>CRE.Posting.GL</Dest>
-        ///             <CreateEntries>False</CreateEntries>
-        ///             <PostingSetting>UpdateAndPost</PostingSetting>
-        ///         </ActivateInterface>
+        ///         <ActivateInterface Source="AP" Dest="GL" CreateEntries="false" PostingSetting="Manual"/>
         ///     </BegBal>
         /// </InterfaceSettings>
         /// Once we get a valid settings fragment for installed applications we query the Interface
@@ -118,7 +113,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
                         foreach (XmlNode node in nodeList)
                         {
                             // MoveToContent positions the reader on the ActivateInterface element,
-                            // so the indexer reads its child elements.
+                            // so the indexer reads its attributes.
                             XmlNodeReader configNodeReader = new XmlNodeReader(node);
                             configNodeReader.MoveToContent();
 

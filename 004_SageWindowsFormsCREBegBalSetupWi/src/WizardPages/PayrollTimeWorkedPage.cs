@@ -156,10 +156,11 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
 			if (((bool)_wSet.GetValue("PreviewMode") == false))
 			{
 				// Check if this is at least the 2nd time the user has been here
-				if (this.WasActivatedOnce == true)
+				if (this.WasActivatedOnce == true && this.PRData != null)
 				{
 					// The first visit binds the grid in OnOneTimePreActivate; later visits rebind
 					// to the reloaded data set because the previous one was dropped on deactivate.
+					// With no data the grid keeps what it showed.
 					_employeeTimeWorkedGrid.EmployeeStatesTable = this.PRData.Tables["PREmployeeStates"];
 				}
 			}

@@ -340,8 +340,9 @@ private void OnClickedRequiredInformation(object sender, System.EventArgs e)
             // on it at once.
             btnReqInfo.Enabled = true;
 
-            btnReqInfo.Focus();
+			// The page is shown first, as a hidden control cannot take the focus.
 			this.Visible = true;
+            btnReqInfo.Focus();
 
 			return true;
 		}
