@@ -8,12 +8,12 @@ namespace Sage.Data
     public class DbqCrystalData : IDisposable
     {
         private unsafe dbqCrystalData* m_data;
-        private unsafe bz* m_dbqif;
+        private unsafe dbqif* m_dbqif;
 
         public unsafe DbqCrystalData()
         {
             *(m_data = (dbqCrystalData*)Marshal.AllocHGlobal(sizeof(dbqCrystalData))) = default;
-            *(m_dbqif = (bz*)Marshal.AllocHGlobal(sizeof(bz))) = default;
+            *(m_dbqif = (dbqif*)Marshal.AllocHGlobal(sizeof(dbqif))) = default;
         }
 
         /// <summary>
@@ -21,22 +21,17 @@ namespace Sage.Data
         /// </summary>
         private unsafe void ReleaseNativeData()
         {
-            bz* m;
-            bz* @object;
-            dbqCrystalData* dbqCrystalData = m_data;
-            if (dbqCrystalData != null)
+            if (m_data != null)
             {
                 // The block is 1889 bytes, so the keep-files-open byte at offset 1888 is its last.
-                Module1.delete((void*)dbqCrystalData, 1889u);
+                NativeBlock.Delete(m_data, 1889u);
                 m_data = null;
             }
-            @object = m_dbqif;
-            if (@object != null)
+            if (m_dbqif != null)
             {
-                m = @object;
-                // aia runs on the block before its 56 bytes are deleted.
-                Module1.aia(m);
-                Module1.delete((void*)m, 56u);
+                // Destroy runs on the block before its 56 bytes are deleted.
+                NativeBlock.Destroy(m_dbqif);
+                NativeBlock.Delete(m_dbqif, 56u);
                 m_dbqif = null;
             }
         }
@@ -45,11 +40,11 @@ namespace Sage.Data
         {
             get
             {
-                return Marshal.PtrToStringAnsi((IntPtr)(void*)m_data);
+                return Marshal.PtrToStringAnsi((IntPtr)m_data);
             }
             set
             {
-                Module1.ahx(value, (sbyte*)m_data, 260);
+                NativeBlock.CopyAnsi(value, (sbyte*)m_data, 260);
             }
         }
 
@@ -81,7 +76,7 @@ namespace Sage.Data
             {
                 // Record-security entries are 81-byte slots starting at offset 268, so index 2
                 // starts at 268 + 2 × 81 = 430.
-                return Marshal.PtrToStringAnsi((IntPtr)(void*)(index * 81 + (nint)m_data + 268));
+                return Marshal.PtrToStringAnsi(index * 81 + (nint)m_data + 268);
             }
         }
 
@@ -89,11 +84,10 @@ namespace Sage.Data
         {
             // The count is bumped before the copy, and the old count is the slot index returned;
             // 80 is passed as the copy length for an 81-byte slot.
-            int num = *(int*)((nint)m_data + 264);
-            int num2 = num;
-            *(int*)((nint)m_data + 264) = num + 1;
-            Module1.ahx(disable, (sbyte*)(num2 * 81 + (nint)m_data + 268), 80);
-            return num2;
+            int index = *(int*)((nint)m_data + 264);
+            *(int*)((nint)m_data + 264) = index + 1;
+            NativeBlock.CopyAnsi(disable, (sbyte*)(index * 81 + (nint)m_data + 268), 80);
+            return index;
         }
 
         public unsafe bool KeepFilesOpen

@@ -15,16 +15,16 @@ namespace tsRenbevia
     /// The native 56-byte object kept beside the parameter block.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 56)]
-    public struct bz
+    public struct dbqif
     {
     }
 
-    public static class Module1
+    public static class NativeBlock
     {
         /// <summary>
         /// Frees a block made with Marshal.AllocHGlobal; the size is that of the block.
         /// </summary>
-        public static unsafe void delete(void* p, uint size)
+        public static unsafe void Delete(void* p, uint size)
         {
             Marshal.FreeHGlobal((IntPtr)p);
         }
@@ -33,7 +33,7 @@ namespace tsRenbevia
         /// Copies s as ANSI into the n-byte buffer at dest; n counts the closing NUL, so at most n - 1
         /// characters are kept.
         /// </summary>
-        public static unsafe void ahx(string s, sbyte* dest, int n)
+        public static unsafe void CopyAnsi(string s, sbyte* dest, int n)
         {
             sbyte* ansi = (sbyte*)Marshal.StringToHGlobalAnsi(s);
             int i = 0;
@@ -46,9 +46,9 @@ namespace tsRenbevia
         }
 
         /// <summary>
-        /// Releases what the bz block holds; it holds nothing beyond its own bytes, which are cleared.
+        /// Releases what the dbqif block holds; it holds nothing beyond its own bytes, which are cleared.
         /// </summary>
-        public static unsafe void aia(bz* p)
+        public static unsafe void Destroy(dbqif* p)
         {
             *p = default;
         }
