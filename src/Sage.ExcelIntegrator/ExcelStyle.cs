@@ -160,7 +160,7 @@ namespace Sage.ExcelIntegrator
             }
             set
             {
-                mHorizontal = (HorizAlign)value;
+                mHorizontal = value;
             }
         }
 
@@ -175,7 +175,7 @@ namespace Sage.ExcelIntegrator
             }
             set
             {
-                mVertical = (VertAlign)value;
+                mVertical = value;
             }
         }
 
@@ -190,7 +190,7 @@ namespace Sage.ExcelIntegrator
             }
             set
             {
-                mReadingOrder = (ReadingOrder)value;
+                mReadingOrder = value;
             }
         }
 
