@@ -82,8 +82,7 @@ namespace Sage.ExcelIntegrator
             {
                 // Sets the sticky error flag so that later calls fail fast in CheckForError.
                 mErrors = true;
-                string s = ex.Message;
-                throw new Exception(s, ex);
+                throw new Exception(ex.Message, ex);
             }
         }
 
