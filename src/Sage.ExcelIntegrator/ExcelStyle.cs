@@ -423,7 +423,7 @@ namespace Sage.ExcelIntegrator
             writer.WriteStartElement(null, Constants.ELEMENT_STYLE, null);
             // The ID is "s" plus the number, matching the StyleID that cells write, e.g. 2 becomes
             // "s2".
-            writer.WriteAttributeString(Constants.NAMESPACE_SS, "ID", null, "s" + styleID.ToString());
+            writer.WriteAttributeString(Constants.NAMESPACE_SS, "ID", null, Constants.STYLE_INDEX_CHAR + styleID.ToString());
 
             writer.WriteStartElement(Constants.ELEMENT_ALIGNMENT);
             writer.WriteAttributeString(
@@ -621,7 +621,7 @@ namespace Sage.ExcelIntegrator
                     Constants.NAMESPACE_SS
                     , Constants.ATTRIBUTE_PATTERN
                     , null
-                    , "Solid"
+                    , Constants.ATTRIBUTE_SOLID
                     );
                 writer.WriteEndElement();
             }
