@@ -69,7 +69,7 @@ namespace Sage.Windows.Forms.CRE.BegBal.SetupWizard.WizardPages
         /// <param name="workingSet">The working set.</param>
         public APYTDPaidTotalsSimplePage(Object workingSet) : base(workingSet)
         {
-            _wSet = (WorkingSet)WorkingSetReference();
+            _wSet = WorkingSetReference();
             // This call is required by the Windows.Forms Form Designer.
             InitializeComponent();
         }
