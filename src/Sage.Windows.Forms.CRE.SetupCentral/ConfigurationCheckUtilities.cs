@@ -37,14 +37,14 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 		    {
 			      bool exists = false;
 
-			      Hashtable paramReturns = new Hashtable();
-			      paramReturns.Add("@filename", fileName);
-			      paramReturns.Add("@extension", extension);
+			      Hashtable paramPasses = new Hashtable();
+			      paramPasses.Add("@filename", fileName);
+			      paramPasses.Add("@extension", extension);
 
 			      // Each call builds a new proxy on the current accounting connection, and nothing
 			      // is cached here.
 			      ServiceProxy serviceProxy = new ServiceProxy(CurrentConnectionInfo.GetAccountingInfo(), "Setup Central");
-			      Hashtable acctRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:FileExists", paramReturns, "FileExists");
+			      Hashtable acctRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:FileExists", paramPasses, "FileExists");
 
 			      if (acctRtn != null && acctRtn.Contains("FileExists"))
 			      {
@@ -75,11 +75,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 				        // asked again.
 				        bool exists = false;
 
-				        Hashtable paramReturns = new Hashtable();
-				        paramReturns.Add("@abbr", abbr);
+				        Hashtable paramPasses = new Hashtable();
+				        paramPasses.Add("@abbr", abbr);
 
 				        ServiceProxy serviceProxy = new ServiceProxy(CurrentConnectionInfo.GetAccountingInfo(), "Setup Central");
-				        Hashtable serviceRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:ApplicationInstalled", paramReturns, "ApplicationInstalled");
+				        Hashtable serviceRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:ApplicationInstalled", paramPasses, "ApplicationInstalled");
 
 				        if (serviceRtn != null && serviceRtn.Contains("ApplicationInstalled"))
 				        {
@@ -103,11 +103,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 		    {
 			      bool isNamed = false;
 
-			      Hashtable paramReturns = new Hashtable();
-			      paramReturns.Add("@fileAbbreviation", fileExtension);
+			      Hashtable paramPasses = new Hashtable();
+			      paramPasses.Add("@fileAbbreviation", fileExtension);
 
 			      ServiceProxy serviceProxy = new ServiceProxy(CurrentConnectionInfo.GetAccountingInfo(), "Setup Central");
-			      Hashtable serviceRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:FileIsNamed", paramReturns, "FileIsNamed");
+			      Hashtable serviceRtn = serviceProxy.ExecuteAndReturn("DataFolderConfigurationService:FileIsNamed", paramPasses, "FileIsNamed");
 
 			      if (serviceRtn != null && serviceRtn.Contains("FileIsNamed"))
 			      {
