@@ -63,9 +63,9 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
         /// Backing fields for the public events below. Each click handler checks these fields
         /// directly to decide which kind of handler, task or report, the hosting page has attached.
         /// </summary>
-        private TaskInvokerEventHandler TaskButton;
-        private TaskInvokerEventHandler VerificationButton1;
-        private TaskInvokerEventHandler VerificationButton2;
+        private TaskInvokerEventHandler MainTaskClicked;
+        private TaskInvokerEventHandler VerificationTask1Clicked;
+        private TaskInvokerEventHandler VerificationTask2Clicked;
         private ReportTaskInvokerEventHandler MainButtonAsReport;
         private ReportTaskInvokerEventHandler VerificationButton1AsReport;
         private ReportTaskInvokerEventHandler VerificationButton2AsReport;
@@ -77,11 +77,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
         /// parameters. The matching report events report no file name.
         /// </summary>
         public event TaskInvokerEventHandler MainTaskButtonClicked
-        { add { TaskButton += value; } remove { TaskButton -= value; } }
+        { add { MainTaskClicked += value; } remove { MainTaskClicked -= value; } }
         public event TaskInvokerEventHandler VerificationTaskButton1Clicked
-        { add { VerificationButton1 += value; } remove { VerificationButton1 -= value; } }
+        { add { VerificationTask1Clicked += value; } remove { VerificationTask1Clicked -= value; } }
         public event TaskInvokerEventHandler VerificationTaskButton2Clicked
-        { add { VerificationButton2 += value; } remove { VerificationButton2 -= value; } }
+        { add { VerificationTask2Clicked += value; } remove { VerificationTask2Clicked -= value; } }
 
 
         public event ReportTaskInvokerEventHandler MainButtonAsReportTask
@@ -804,9 +804,9 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             // The task handler wins when both kinds of handler are attached; the report handler is
             // asked only when no task handler is attached. With no handler of either kind, a click
             // does nothing.
-            if (TaskButton != null)
+            if (MainTaskClicked != null)
             {
-                TaskButton(out tempWs, out xmlFileName, out xmlMenuItemName);
+                MainTaskClicked(out tempWs, out xmlFileName, out xmlMenuItemName);
                 // The task opens only when the main task handler hands back a working set. A null
                 // working set means there is nothing to open, and the click is dropped.
                 if (tempWs != null)
@@ -828,11 +828,11 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             string xmlFileName = null;
             string xmlMenuItemName = null;
             WorkingSet tempWs = null;
-            if (VerificationButton1 != null)
+            if (VerificationTask1Clicked != null)
             {
                 // Unlike the main button, this row passes whatever working set the handler
                 // returns, null included, straight on to the task call.
-                VerificationButton1(out tempWs, out xmlFileName, out xmlMenuItemName);
+                VerificationTask1Clicked(out tempWs, out xmlFileName, out xmlMenuItemName);
                 SharedStaticHelpers.InvokeProviderTask(tempWs, xmlFileName, xmlMenuItemName, true);
             }
             else if (VerificationButton1AsReport != null)
@@ -848,9 +848,9 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             string xmlMenuItemName = null;
             WorkingSet tempWs = null;
 
-            if (VerificationButton2 != null)
+            if (VerificationTask2Clicked != null)
             {
-                VerificationButton2(out tempWs, out xmlFileName, out xmlMenuItemName);
+                VerificationTask2Clicked(out tempWs, out xmlFileName, out xmlMenuItemName);
                 SharedStaticHelpers.InvokeProviderTask(tempWs, xmlFileName, xmlMenuItemName, true);
             }
             else if (VerificationButton2AsReport != null)
