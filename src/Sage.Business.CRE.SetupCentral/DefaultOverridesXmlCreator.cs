@@ -33,9 +33,9 @@ namespace Sage.Business.CRE.SetupCentral
         private const string STYLESHEETLINE = @"<?xml-stylesheet href='{0}' type='text/css'?>";
         private const string DOCUMENT_ELEMENT = @"<DefaultOverrides></DefaultOverrides>";
         private const string CULTURES_ATTRIBUTE = @"Cultures";
-        private const string ELEM1 = @"SEQ";
-        private const string ELEM2 = @"NAME";
-        private const string ELEM3 = @"DESC";
+        private const string SEQ_ELEMENT = @"SEQ";
+        private const string NAME_ELEMENT = @"NAME";
+        private const string DESC_ELEMENT = @"DESC";
         private const string MASTER_ATTRIB_SEQ = @"Seq";
         private const string MASTER_ATTRIB_NAME = @"Name";
         private const string MASTER_ATTRIB_DESC = @"Description";
@@ -206,15 +206,15 @@ namespace Sage.Business.CRE.SetupCentral
                 id_node.Value = xNode.Name;
                 root.Attributes.Append(id_node);
 
-                XmlNode node = _xmlDoc.CreateElement(ELEM1);
+                XmlNode node = _xmlDoc.CreateElement(SEQ_ELEMENT);
                 node.InnerText = xNode.Attributes[MASTER_ATTRIB_SEQ].Value;
                 root.AppendChild(node);
 
-                node = _xmlDoc.CreateElement(ELEM2);
+                node = _xmlDoc.CreateElement(NAME_ELEMENT);
                 node.InnerText = xNode.Attributes[MASTER_ATTRIB_NAME].Value;
                 root.AppendChild(node);
 
-                node = _xmlDoc.CreateElement(ELEM3);
+                node = _xmlDoc.CreateElement(DESC_ELEMENT);
                 node.InnerText = xNode.Attributes[MASTER_ATTRIB_DESC].Value;
                 root.AppendChild(node);
 
@@ -263,7 +263,7 @@ namespace Sage.Business.CRE.SetupCentral
                     //Loop all the way around the nodes.  Until the last node whose SEQ number is not greater is captured.
                     foreach (XmlNode xeChildNode in node.ChildNodes)
                     {
-                        if (xeChildNode.Name == ELEM1)
+                        if (xeChildNode.Name == SEQ_ELEMENT)
                         {
                             // The scan stops at the first entry whose SEQ is not smaller, which
                             // relies on the list already being sorted. A non-numeric SEQ throws a
@@ -360,7 +360,7 @@ namespace Sage.Business.CRE.SetupCentral
                     // Any NAME or DESC nodes may contain a Description.  We only need to 
                     // replace the tokens since the descriptions will already be processed
                     // for the given Task ID.
-                    if (leaf.Name == ELEM2 || leaf.Name == ELEM3)
+                    if (leaf.Name == NAME_ELEMENT || leaf.Name == DESC_ELEMENT)
                     {
                         leaf.InnerText = GlobalUtilities.ReplaceCustomTokens(leaf.InnerText);
                     }
