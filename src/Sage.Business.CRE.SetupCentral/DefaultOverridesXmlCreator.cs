@@ -385,10 +385,10 @@ namespace Sage.Business.CRE.SetupCentral
                 XmlDocument xmlDoc = new System.Xml.XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.LoadXml(strXmlNode);
-                XmlNode textNode = xmlDoc.SelectSingleNode(@"//NodesProcessed");
-                if (textNode != null)
+                XmlNode nodesProcessed = xmlDoc.SelectSingleNode(@"//NodesProcessed");
+                if (nodesProcessed != null)
                 {
-                    foreach (XmlNode node in textNode.ChildNodes)
+                    foreach (XmlNode node in nodesProcessed.ChildNodes)
                     {
                         XmlNodeReader nodeReader = new XmlNodeReader(node);
                         nodeReader.MoveToContent();

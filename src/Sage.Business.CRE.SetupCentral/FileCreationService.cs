@@ -132,7 +132,7 @@ namespace Sage.Business.CRE.SetupCentral
         {
             // This stays true only if every file succeeds. One failure is logged, and the loop
             // goes on with the remaining files.
-            bool bWaitHandle = true;
+            bool bAllFilesCreated = true;
 
             foreach (string file in _config.FileConfiguration.FileSpecifications)
             {
@@ -143,7 +143,7 @@ namespace Sage.Business.CRE.SetupCentral
               catch (Exception ex)
               {
                 //one file failed, still try to create other files
-                bWaitHandle = false;
+                bAllFilesCreated = false;
 
                 //log it as EventLogUtility by itself is too terse -- emit own event first that describes the event
                 EventLogger.WriteMessage(GetType().Name, string.Format("Create file failed on {0}.\n\nSee next event for exception details.", file),
@@ -153,7 +153,7 @@ namespace Sage.Business.CRE.SetupCentral
               }
             }
 
-            return bWaitHandle;
+            return bAllFilesCreated;
         }
 
         #endregion
@@ -259,16 +259,16 @@ namespace Sage.Business.CRE.SetupCentral
 
                         foreach (string file in files)
                         {
-                            XmlDocument text = new XmlDocument();
-                            text.XmlResolver = null;
-                            text.Load(file);
+                            XmlDocument referenceDoc = new XmlDocument();
+                            referenceDoc.XmlResolver = null;
+                            referenceDoc.Load(file);
                             invokeHash.Clear();
-                            invokeHash.Add("XmlDataUpdatesNode", text);
+                            invokeHash.Add("XmlDataUpdatesNode", referenceDoc);
 
                             returnValue = serv.ExecuteAndReturn(command, invokeHash, XMLNODESPROCESSED);
                             if (returnValue != null && monitor != null)
                             {
-                                monitor.MonitorAppliedNodes(returnValue[XMLNODESPROCESSED].ToString(), text, OverrideLevels.Industry);
+                                monitor.MonitorAppliedNodes(returnValue[XMLNODESPROCESSED].ToString(), referenceDoc, OverrideLevels.Industry);
                             }
                         }
                     }

@@ -62,10 +62,10 @@ namespace Sage.Business.CRE.SetupCentral
                 }
             }
 
-            XmlNode textNode = xmlDoc.SelectSingleNode(@"//NodesProcessed");
-            if (textNode != null)
+            XmlNode nodesProcessed = xmlDoc.SelectSingleNode(@"//NodesProcessed");
+            if (nodesProcessed != null)
             {
-                xtw.WriteRaw(textNode.InnerXml);
+                xtw.WriteRaw(nodesProcessed.InnerXml);
             }
 
             xtw.WriteEndElement();
