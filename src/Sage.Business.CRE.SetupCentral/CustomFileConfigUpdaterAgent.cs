@@ -178,7 +178,7 @@ namespace Sage.Business.CRE.SetupCentral
             // attribute is kept, and the two name attributes are then set again.
             updateNode.InnerXml = CreateUpdateInnerXml(dt);
 
-            XmlAttribute dataSetAttr = (XmlAttribute)updateNode.Attributes["DataSetName"];
+            XmlAttribute dataSetAttr = updateNode.Attributes["DataSetName"];
 
             if (dataSetAttr == null)
             {
@@ -191,7 +191,7 @@ namespace Sage.Business.CRE.SetupCentral
                 dataSetAttr.InnerText = DomainServiceDataSetName;
             }
 
-            XmlAttribute dataTableAttr = (XmlAttribute)updateNode.Attributes["DataTableName"];
+            XmlAttribute dataTableAttr = updateNode.Attributes["DataTableName"];
             if (dataTableAttr == null)
             {
                 dataTableAttr = updateNode.OwnerDocument.CreateAttribute("DataTableName");

@@ -340,7 +340,7 @@ namespace Sage.Business.CRE.SetupCentral
                             && defaultSettingNames.Contains(nodeReader.Name)
                             && NodeAppliesForCurrentCulture(defaultSettingNode))
                         {
-                            AddNode(nodeReader[MASTER_ATTRIB_APP].ToString(), defaultSettingNode);
+                            AddNode(nodeReader[MASTER_ATTRIB_APP], defaultSettingNode);
                         }
                     }
                 }
