@@ -130,7 +130,6 @@ namespace Sage.Business.CRE.SetupCentral
         public string GetAbbreviationSpecificXmlFile(string strTaskId)
 		{                       
 			XmlDocument xmlDoc = new XmlDocument();
-            DatabaseFolderSettings folderSettings = new DatabaseFolderSettings();
             // This is one fixed temp file per task ID. For task "GL" the path is
             // "<temp>\GLDefaultSettings.xml", and it is overwritten on each call.
             string strResult = Path.Combine( Path.GetTempPath(),
