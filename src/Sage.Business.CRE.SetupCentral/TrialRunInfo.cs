@@ -55,7 +55,7 @@ namespace Sage.Business.CRE.SetupCentral
                     XmlNode previousNode = previousDoc.SelectSingleNode("//NodesProcessed");
                     if (previousNode != null)
                     {
-                        // Existing and new inner XML are written raw and then reparsed at 850, so
+                        // Existing and new inner XML are written raw and then reparsed, so
                         // malformed fragments fail there.
                         xtw.WriteRaw(previousNode.InnerXml);
                     }
