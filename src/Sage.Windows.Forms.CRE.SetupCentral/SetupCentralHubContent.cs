@@ -197,7 +197,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             // The line sits 3 pixels right of the spacer's left edge, the same offset
             // SizeToTaskList adds to the scroll width, so the line stays inside the scrollable
             // area.
-            int desiredXOffset = this._RightSpacerPanel.Location.X + 3;
+            int desiredXOffset = this._RightSpacerPanel.Location.X + _rightSideBuffer;
             e.Graphics.DrawLine(this._resources.DashedLinePen, desiredXOffset, 0, desiredXOffset, this.Height - 5);
         }
 
@@ -217,7 +217,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             }
             // The height sums the three top-docked bands: task list panel, instructions and the
             // spacer beneath them.
-            this.AutoScrollMinSize = new Size(this._RightSpacerPanel.Location.X + 3, this._TaskListPanel.Height + this._Instructions.Height + this._InstructionAreaSpacer.Height);
+            this.AutoScrollMinSize = new Size(this._RightSpacerPanel.Location.X + _rightSideBuffer, this._TaskListPanel.Height + this._Instructions.Height + this._InstructionAreaSpacer.Height);
         }
 
         public void RefreshTask(string taskID)
