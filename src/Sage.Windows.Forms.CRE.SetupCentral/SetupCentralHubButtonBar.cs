@@ -59,7 +59,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             {
                 if (btn.Enabled)
                 {
-                    btn.BackColor = Color.FromArgb((byte) Red, (byte) Green, (byte) Blue);
+                    btn.BackColor = Color.FromArgb(Red, Green, Blue);
                 }
                 else
                 {

@@ -194,7 +194,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
                         pParamTable, aKeys);
 
                     // The service returns 1 for installed. Any other number means not installed.
-                    bReturnVal = ((Int16)1 == Convert.ToInt16(pReturnTable[aKeys[0]]));
+                    bReturnVal = (1 == Convert.ToInt16(pReturnTable[aKeys[0]]));
                 }
             }
 
