@@ -331,10 +331,9 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             string sAppShellInstanceID = GetAppShellInstanceID(wSet);
             // Builds an MSITStore URL into the chm's proxy page. The page reads the app shell ID
             // and the page name from the fragment.
-            string sPath = string.Format("mk:@MSITStore:{0}\\{1}::/CustomDescriptionProxy.htm#APPSHELLINSTANCEID={2}#PageName={3}",
+            return string.Format("mk:@MSITStore:{0}\\{1}::/CustomDescriptionProxy.htm#APPSHELLINSTANCEID={2}#PageName={3}",
                 ConfigurationService.SetupCentralSupportingFilesFolder,
                 sChmFileName, sAppShellInstanceID, sFileName);
-            return sPath;
         }
         
         /// <summary>
@@ -348,8 +347,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
             string sAppShellInstanceID = GetAppShellInstanceID(wSet);
             // Same fragment as GetPathFromChm but with no chm path, for pages loaded relative to
             // the browser's current location.
-            string sUrl = string.Format("CustomDescriptionProxy.htm#APPSHELLINSTANCEID={0}#PageName={1}", sAppShellInstanceID, sFileName);
-            return sUrl;
+            return string.Format("CustomDescriptionProxy.htm#APPSHELLINSTANCEID={0}#PageName={1}", sAppShellInstanceID, sFileName);
         }
         
         /// <summary>
