@@ -16,8 +16,7 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		/// </summary>
 		protected override System.Windows.Forms.Form CreateContentWindow()
 		{
-        	System.Windows.Forms.Form content = new MonthlyTasksFrame(this.AppShell);           
-            return content;
+            return new MonthlyTasksFrame(this.AppShell);
 		}
 	}
 
