@@ -201,7 +201,7 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		{
 			if (_pen == null)
 			{
-				_pen = new Pen(Color.FromArgb(((System.Byte)(158)), ((System.Byte)(148)), ((System.Byte)(141))));
+				_pen = new Pen(Color.FromArgb(158, 148, 141));
 				_pen.Width = PEN_WIDTH;
 
 				_pen.DashStyle = (Dashed == true)? System.Drawing.Drawing2D.DashStyle.Dash:System.Drawing.Drawing2D.DashStyle.Solid;

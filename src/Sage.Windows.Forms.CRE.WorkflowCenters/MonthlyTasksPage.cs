@@ -61,7 +61,7 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		/// </summary>
 		private void _ShowCurrentMonth(Panel box, string boxName, object month)
 		{
-			string sMonth = month is DateTime ? string.Format(_GetText("CurrentMonth"), (DateTime)month) : _GetText("NoCurrentMonth");
+			string sMonth = month is DateTime ? string.Format(_GetText("CurrentMonth"), month) : _GetText("NoCurrentMonth");
 			// The header is the box's last control.
 			box.Controls[box.Controls.Count - 1].Text = _GetText(boxName) + ": " + sMonth;
 		}

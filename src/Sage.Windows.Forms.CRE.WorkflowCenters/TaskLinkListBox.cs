@@ -129,7 +129,7 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 								this.Controls.Add(new LinkLabel());
 								// The new label is the last control because it was just added.
 								LinkLabel currentLinkLabel =  (LinkLabel)this.Controls[this.Controls.Count - 1];
-								currentLinkLabel.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+								currentLinkLabel.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 								currentLinkLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
 								// This is only a temporary position; _LayoutTaskLinkListBox places
 								// every label again.
