@@ -28,10 +28,10 @@ namespace Sage.Windows.Forms.CRE.WorkflowCenters
 		/// </summary>
 		private void ValidationCallback(object sender, ValidationEventArgs args) 
 		{ 
-			string filename = "Validation error loading: " + _sXmlLinkFile; //Validation errors are non-critical
+			string sMessage = "Validation error loading: " + _sXmlLinkFile; //Validation errors are non-critical
 
 			StreamWriter logFile = File.AppendText(@".\ErrorLog.txt");
-			logFile.WriteLine(filename);
+			logFile.WriteLine(sMessage);
 			logFile.WriteLine(args.Message);
 			logFile.Close();
 		} 
