@@ -32,7 +32,7 @@ namespace Sage.Windows.Forms.CRE.SetupCentral
 			// This call is required by the Windows.Forms Designer.
 			this.InitializeComponent();
 
-			// Owned by the designer container, so disposing components at 59 also disposes this
+			// Owned by the designer container, so disposing components also disposes this
 			// list.
 			_images = new ImageList(this.components);
 
